@@ -24,6 +24,7 @@ public class PUIPopupInputHungryCoupon : PUIBase {
 
     public void OnClickOK()
     {
+        IGAWorksCoupon.Use(uiInput.value, OnIGAWorksCouponCB);
     }
 
     /// <summary>

@@ -73,7 +73,18 @@ public class PUIPopupRoulette : PUIBase
 			GSingletonMono<PWorldMapUIManager>.Inst.uiPopupNoResponse.gameObject.SetActive( true );
 			return ;
 		}
-	}			
+
+		GSingletonMono<GAdmobManager>.Inst.ShowRewardAd( OnFreeSpinCB );
+	}
+
+	// A watched ad spins once without taking clovers.
+	void OnFreeSpinCB( bool error, int nRewardQty )
+	{
+		if( false == error )
+			PlayAni();
+		else
+			GSingletonMono<PWorldMapUIManager>.Inst.uiPopupNoResponse.gameObject.SetActive( true );
+	}
 	
 	public void OnSpin()
 	{
