@@ -318,13 +318,16 @@ public static class Scene
 			if (stageCount - 1 == i) Go(stage, "Reward Level");
 		}
 
+		// HorGroup holds objects that show in view; their Position-... children switch to the cleared look.
 		Add<PUIWorldMapObjPanel>(map, "Panel_Object").clearObject = true;
-		var names = new[] { "Position-" + firstStage, "Position-Lock-" + (firstStage + 2), "Position-" + (firstStage + 3), "Position-" + (firstStage + 3), "Tree" };
+		Go(map, "Panel_Object/HorGroup/Tree").transform.localPosition = new Vector3(0f, 3000f);
+		var names = new[] { "Position-" + firstStage, "Position-Lock-" + (firstStage + 2), "Position-" + (firstStage + 4), "Position-" + (firstStage + 4) };
 		for (var i = 0; i < names.Length; i++)
 		{
+			var group = Go(map, "Panel_Object/HorGroup/Group-" + System.Math.Min(i + 1, 3));
+			group.transform.localPosition = new Vector3(0f, 100f * i);
 			var obj = new GameObject(names[i]);
-			obj.transform.parent = Go(map, "Panel_Object/HorGroup").transform;
-			obj.transform.localPosition = new Vector3(0f, "Tree" == names[i] ? 3000f : 100f * i);
+			obj.transform.parent = group.transform;
 			Go(obj, "Default");
 			Add<Animator>(obj, "Clear");
 			Add<ParticleSystem>(obj, "Clear/Particle");

@@ -64,7 +64,9 @@ namespace UnityEngine
 			if (IsNull(o)) return;
 			var go = o as GameObject;
 			if (go == null) { var c = (Component)o; c.gameObject.components.Remove(c); c.destroyed = true; return; }
-			if (go.activeInHierarchy) go.Propagate(false);
+			var was = go.activeInHierarchy;
+			go.destroyed = true;
+			if (was) go.Propagate(false);
 			go.transform.SetParentRaw(null);
 			Engine.roots.Remove(go);
 			go.MarkDestroyed();
