@@ -37,15 +37,13 @@ public class PopupTests : SceneTest
 	[Fact]
 	public void QuestListSwitchesToRewardedAndBackAndPendingCloses()
 	{
-		Quests.Get(2).isRewared = true;
+		Quests.Get(3).isRewared = true;
 		Run("show PopupQuest", "tap PopupQuest Init", "tap PopupQuest OnCompleteList");
 		Assert.Equal("In progress", Label("PopupQuest/Button (List)/Label (Status)"));
-		Assert.Equal("Rescue 10 pets", Label("PopupQuest/Grid Complete/Quest List(Clone)/Recved/Label (Desc)"));
-		Run("tap PopupQuest OnCompleteList", "key Alpha2");
+		Assert.Equal("Spin the roulette 1 time", Label("PopupQuest/Grid Complete/Quest List(Clone)/Recved/Label (Desc)"));
+		Run("tap PopupQuest OnCompleteList", "key Alpha2", "key Alpha1");
 		Assert.Equal("Completed", Label("PopupQuest/Button (List)/Label (Status)"));
-		Assert.Equal(0, Quests.Get(2).count);
-		Run("key Alpha1");
-		Assert.Equal(2, Quests.Get(1).count);
+		Assert.Equal(new[] { 2, 20 }, new[] { Quests.Get(1).count, Quests.Get(2).count });
 		Run("click \"" + Row + "/Pending/Button (Pending)\"");
 		Assert.False(Active("PopupQuest"));
 	}
@@ -106,6 +104,8 @@ public class PopupTests : SceneTest
 		Assert.Equal("Clover x5", Label(Day1 + "Gift Release/Label (Gift)"));
 		Assert.Equal("30:00", Label(Day1 + "Gift Release/Label (RemainTime)"));
 		Assert.True(Active("PopupDailyGift/Day-2/Gift Lock"));
+		Assert.Equal("Icon (Clover)(Clone)", Find(Day1 + "Gift Release/Location (Item)").transform.GetChild(0).name);
+		Assert.Equal(0f, Find(Day1 + "Gift Release/Progress").GetComponent<UIProgressBar>().value, 2);
 		Run("click \"" + Day1 + "Gift Release/Button (GetItem) ByClover\"", "click \"" + Day1 + "Gift Release/Button (GetItem) Free\"");
 		Assert.Equal(27, User.Clover);
 		Assert.Equal(5, Mails.Single().count);
