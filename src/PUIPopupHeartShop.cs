@@ -68,25 +68,27 @@ public class PUIPopupHeartShop : PUIBase {
     }
 
     /// <summary>
-    /// An unknown pack name charges nothing, yet the in-game continue branch below still runs.
+    /// The in-game continue branch runs only when AddHearts bought the hearts; an unknown pack name
+    /// or too few berries leaves it for OnClose.
     /// </summary>
     public void OnBuy(string berryQty) {
+        bool bought = false;
         switch (berryQty) {
             case "Heart 1":
-                AddHearts(20, 1);
+                bought = AddHearts(20, 1);
                 break;
             case "Heart 3":
-                AddHearts(60, 3);
+                bought = AddHearts(60, 3);
                 break;
             case "Heart 5":
-                AddHearts(100, 5);
+                bought = AddHearts(100, 5);
                 break;
             case "Heart 8":
-                AddHearts(144, 8);
+                bought = AddHearts(144, 8);
                 break;
         }
 
-        if (inGameContinue) {
+        if (bought && inGameContinue) {
             // One heart of the purchase is spent at once to restart the level.
             GSingletonMono<PUserManager>.Inst.Heart--;
             GSingletonMono<PPlayManager>.Inst.Reset();
@@ -96,14 +98,14 @@ public class PUIPopupHeartShop : PUIBase {
 
     /// <summary>
     /// Declines with the not-enough-berry popup when the balance is short; otherwise deducts, adds
-    /// hearts, closes and shows the purchase confirmation.
+    /// hearts, closes and shows the purchase confirmation. Returns whether it bought.
     /// </summary>
-    public void AddHearts(int berry, int heart)
+    public bool AddHearts(int berry, int heart)
     {
         if (berry > GSingletonMono<PUserManager>.Inst.Berry)
         {
             GSingletonMono<PWorldMapUIManager>.Inst.uiPopupNotEnoughBerry.gameObject.SetActive(true);
-            return;
+            return false;
         }
 
         GSingletonMono<PUserManager>.Inst.Berry -= berry;
@@ -111,5 +113,6 @@ public class PUIPopupHeartShop : PUIBase {
 
         base.gameObject.SetActive(false);
         GSingletonMono<PWorldMapUIManager>.Inst.uiPopupConfirmItemPurchase.gameObject.SetActive(true);
+        return true;
     }
 }

@@ -40,17 +40,18 @@ public class ShopTests : SceneTest
 	}
 
 	[Fact]
-	public void HeartShopInGameContinueSpendsAHeartAndResetsTheBoard()
+	public void HeartShopInGameContinueSpendsAHeartAndResetsTheBoardOnlyWhenBought()
 	{
-		Run("show PopupHeartShop");
-		GSingletonMono<PWorldMapUIManager>.Inst.uiPopupHeartShop.inGameContinue = true;
-		Run("tap PopupHeartShop OnBuy \"Heart 1\"");
+		User.Berry = 0;
+		Run("show PopupHeartShop", "tap PopupHeartShop set_inGameContinue True", "tap PopupHeartShop OnBuy \"Heart 1\"");
 		Assert.Equal(5, User.Heart);
-		Assert.Equal(1, GSingletonMono<PPlayManager>.Inst.resetCount);
-		Run("show PopupHeartShop");
-		GSingletonMono<PWorldMapUIManager>.Inst.uiPopupHeartShop.inGameContinue = true;
+		Assert.Equal(0, GSingletonMono<PPlayManager>.Inst.resetCount);
 		Run("tap PopupHeartShop OnClose");
 		Assert.True(Active("PopupLevelFail"));
+		User.Berry = 100;
+		Run("show PopupHeartShop", "tap PopupHeartShop set_inGameContinue True", "tap PopupHeartShop OnBuy \"Heart 1\"");
+		Assert.Equal(5, User.Heart);
+		Assert.Equal(1, GSingletonMono<PPlayManager>.Inst.resetCount);
 	}
 
 	[Fact]
