@@ -16,6 +16,7 @@ public class PUIPopupQuestNode : PUIBase
 	public	Transform	tmBtnPending;	
 	public	Transform 	tmRecved;		// 완료 리스트 부모
 	public	UILabel		lbRecvedDesc;	// 완료 리스트 설명
+	public	bool		debug = false;	// set in the inspector: keys 1 and 2 add quest progress
 		
 	
 	private PQuest			csv;
@@ -118,6 +119,8 @@ public class PUIPopupQuestNode : PUIBase
 	
 	void Update()
 	{
+		if( false == debug ) return ;
+		
 		if( Input.GetKeyUp(KeyCode.Alpha1) )
 		{
 			GSingletonMono<PQuestManager>.Inst.AddCount( "Level", "Flower", 1 );

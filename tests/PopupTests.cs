@@ -35,7 +35,7 @@ public class PopupTests : SceneTest
 	}
 
 	[Fact]
-	public void QuestListSwitchesToRewardedAndBackAndPendingCloses()
+	public void QuestListSwitchesToRewardedAndBackIgnoresKeysAndPendingCloses()
 	{
 		Quests.Get(3).isRewared = true;
 		Run("show PopupQuest", "tap PopupQuest Init", "tap PopupQuest OnCompleteList");
@@ -43,7 +43,7 @@ public class PopupTests : SceneTest
 		Assert.Equal("Spin the roulette 1 time", Label("PopupQuest/Grid Complete/Quest List(Clone)/Recved/Label (Desc)"));
 		Run("tap PopupQuest OnCompleteList", "key Alpha2", "key Alpha1");
 		Assert.Equal("Completed", Label("PopupQuest/Button (List)/Label (Status)"));
-		Assert.Equal(new[] { 2, 20 }, new[] { Quests.Get(1).count, Quests.Get(2).count });
+		Assert.Equal(new[] { 0, 0 }, new[] { Quests.Get(1).count, Quests.Get(2).count });
 		Run("click \"" + Row + "/Pending/Button (Pending)\"");
 		Assert.False(Active("PopupQuest"));
 	}
