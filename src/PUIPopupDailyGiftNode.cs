@@ -164,8 +164,7 @@ public class PUIPopupDailyGiftNode : PUIBase {
     }
 
     void SetNameAndCount(string itemName, int count) {
-        string result = string.Format("{0} x{1}", itemName, count);
-        lbNameAndCount.text = result;
+        lbNameAndCount.text = string.Format("{0} x{1}", itemName, count);
     }
 
     void SetIcon(PItemManager.E_TYPE itemType) {
@@ -218,7 +217,7 @@ public class PUIPopupDailyGiftNode : PUIBase {
     /// </summary>
     void SetRemainTime(int sec, int total) {
         lbRemainTime.text = string.Format("{0:00}:{1:00}", sec/60, sec%60);
-        progress.value = (float)(total - sec) / (float)total;
+        progress.value = (float)(total - sec) / total;
     }
 
     void SetCloverCount(int count) {

@@ -22,7 +22,7 @@ public class PUIPopupGameNotice : PUIBase {
     {
         base.OnEnable();
         GSingletonMono<PEscapeManager>.Inst.Push(gameObject, "OnClose");
-        updateTile.text = string.Format(Localization.Get("GameNotice1_Title", true), UnityEngine.Application.version);
+        updateTile.text = string.Format(Localization.Get("GameNotice1_Title", true), Application.version);
     }
 
     public void OpenFBGroup() {

@@ -136,7 +136,7 @@ public class PUIShopBerry : PUIBase
 		// Each reward lowers progress by a third, so three rewards take it from 1 to about 0.
 		GSingletonMono<PUserManager>.Inst.Berry								+= count;
 		GSingletonMono<CheckRewardCount>.Inst.adsCounter					+= 1	;
-		GSingletonMono<CheckRewardCount>.Inst.progressValue					-= 0.33333334f;
+		GSingletonMono<CheckRewardCount>.Inst.progressValue					-= 1f / 3f;
 	
 		// Refreshed after the counters change so the button state matches the new count.
 		AdsButtonActive();

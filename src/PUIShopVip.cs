@@ -89,7 +89,7 @@ public class PUIShopVip : PUIBase
 
 	private void HideVipInfo(PVipItem item, PVipStatus status)
 	{
-		var		tmGrid	= base.transform.Find(string.Format(
+		var		tmGrid	= transform.Find(string.Format(
 				"VIP Goods/Scroll View/Grid/{0}",
 				item.prefabName
 			));
@@ -106,7 +106,7 @@ public class PUIShopVip : PUIBase
 			day		= int.Parse(status.GetRemainDay());
 		}
 
-		var		tmGrid	= base.transform.Find(string.Format(
+		var		tmGrid	= transform.Find(string.Format(
 				"VIP Goods/Scroll View/Grid/{0}",
 				item.prefabName
 			));

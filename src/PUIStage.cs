@@ -142,7 +142,7 @@ public class PUIStage : PUIBase
 	{
 		// Any positive value counts as cleared. The value also picks the rating prefab, e.g. 2
 		// gives "Level Rating on Map-2".
-		m_IsClear = ( 0 < nClear ) ? true : false; 
+		m_IsClear = 0 < nClear;
 		
 		// 클리어
 		if( true == m_IsClear )

@@ -40,7 +40,7 @@ public class PUIWorldMapObjPanel : PUIBase
 
 		if (null == tmParent)
 		{
-			tmParent	= base.transform;
+			tmParent	= transform;
 		}
 
 		// object

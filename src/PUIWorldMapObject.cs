@@ -33,7 +33,7 @@ public class PUIWorldMapObject : PUIBase
 	{
 		base.Awake();
 
-		Transform	tmObj = base.transform;
+		Transform	tmObj = transform;
 		m_goDefault		= tmObj.GetChild(0).gameObject;
 		m_goClear		= tmObj.GetChild(1).gameObject;
 		m_animatorClear	= m_goClear.GetComponentInChildren<Animator>();
