@@ -71,9 +71,9 @@ public class PUIPopupHeartShop : PUIBase {
     /// The in-game continue branch runs only when AddHearts bought the hearts; an unknown pack name
     /// or too few berries leaves it for OnClose.
     /// </summary>
-    public void OnBuy(string berryQty) {
+    public void OnBuy(string packName) {
         bool bought = false;
-        switch (berryQty) {
+        switch (packName) {
             case "Heart 1":
                 bought = AddHearts(20, 1);
                 break;
@@ -111,7 +111,7 @@ public class PUIPopupHeartShop : PUIBase {
         GSingletonMono<PUserManager>.Inst.Berry -= berry;
         GSingletonMono<PUserManager>.Inst.Heart += heart;
 
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         GSingletonMono<PWorldMapUIManager>.Inst.uiPopupConfirmItemPurchase.gameObject.SetActive(true);
         return true;
     }

@@ -44,8 +44,8 @@ public class PUIPopupWorldNavi : PUIBase
 	public void OnClickWorldMap( GameObject go )
 	{	
         // 월드맵 유니크 ID 셋팅!!
-		string[] nots = go.name.Split('-');
-		int id = GValueParse.IntParse( nots[1] );
+		string[] parts = go.name.Split('-');
+		int id = GValueParse.IntParse( parts[1] );
 		// Choosing the current map does nothing, so it is never reloaded.
 		if( GSingletonMono<PWorldMapManager>.Inst.worldMapID == id )
 		    return;

@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 5: quests, roulette, daily gift, coupon, lab and notice.</summary>
+/// <summary>Quests, roulette, daily gift, coupon, lab and notice.</summary>
 public class PopupTests : SceneTest
 {
 	const string Row = "PopupQuest/Grid Doing/Quest List(Clone)";

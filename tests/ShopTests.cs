@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 4: every shop as the player uses it.</summary>
+/// <summary>Every shop as the player uses it.</summary>
 public class ShopTests : SceneTest
 {
 	const string Booster = "ShopBooster/Scroll View/Grid/";

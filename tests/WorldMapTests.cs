@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issues 3 and 6: the start, map loading, stages, next map, navigator, map objects and help.</summary>
+/// <summary>The start, map loading, stages, next map, navigator, map objects and help.</summary>
 public class WorldMapTests : SceneTest
 {
 	const string Stages = "Map-1(Clone)/Panel_LevelNode/";
